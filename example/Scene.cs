@@ -70,6 +70,7 @@ public static class Scene
         {
             typeof(GUIManager).GetField(name).SetValue(gui, new Texture2D { name = name });
         }
+        gui.soundFX.texture = gui.onImage;
         gui.congratsImages = Pictures("level1", "level2", "level3", "level4", "level5");
         gui.timerImages = Pictures("timer3", "timer2", "timer1");
         gui.charAnim.frames = Pictures("hero1", "hero2", "hero3");

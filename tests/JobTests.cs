@@ -67,4 +67,45 @@ public class JobTests : IDisposable
         // The game screen shows the interstitial without caching one first.
         Assert.Contains("Chartboost: interstitial shown", Run("screen GameMenu"));
     }
+
+    [Fact]
+    public void MainMenuOpensSettingsPlaneSelectAndTheLeaderboard()
+    {
+        Assert.Contains("Leaderboards: ", Run("click leaderboard"));
+        gui.leaderboard.enabled = false;
+        Assert.DoesNotContain("Leaderboards: ", Run("tap 550 410"));
+        Run("tap 20 20");
+        Assert.Equal(GUIManager.MainGUI.MainMenu, gui.currentUI);
+        Run("click settings");
+        Assert.Equal(GUIManager.MainGUI.Settings, gui.currentUI);
+        Run("tap setBack", "tap play");
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Assert.False(gui.mainMenu.activeSelf);
+    }
+
+    [Fact]
+    public void SettingsTurnMusicAndEffectsOffAndOn()
+    {
+        Run("tap settings");
+        Assert.Contains("Audio: Settings stopped", Run("tap sound"));
+        Assert.Equal(gui.offImage, gui.sound.texture);
+        Assert.Contains("Audio: Settings (loop)", Run("tap sound"));
+        Assert.Equal(gui.onImage, gui.sound.texture);
+        Assert.DoesNotContain("Audio: Button", Run("tap soundFX"));
+        Assert.Equal(gui.offImage, gui.soundFX.texture);
+        Assert.Contains("Audio: Button (once)", Run("tap soundFX"));
+        Assert.Contains("Audio: MainMenu (loop)", Run("tap setBack"));
+        Assert.True(gui.mainMenu.activeSelf);
+        Assert.False(gui.settingsMenu.activeSelf);
+    }
+
+    [Fact]
+    public void BackKeyClosesAShownAdElseQuits()
+    {
+        Assert.Contains("Chartboost: interstitial shown", Run("tap play"));
+        Assert.Contains("Chartboost: interstitial closed", Run("key back"));
+        Assert.True(Engine.running);
+        Run("key back");
+        Assert.False(Engine.running);
+    }
 }
