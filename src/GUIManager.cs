@@ -1280,8 +1280,7 @@ public class GUIManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Touch version of CheckUIMouse with the same per-screen tests. Here the unlock buttons only
-    /// record chosenjet and do not open the purchase screen.
+    /// Touch version of CheckUIMouse with the same per-screen tests.
     /// </summary>
     void CheckUI(Touch touch)
     {
@@ -1328,12 +1327,14 @@ public class GUIManager : MonoBehaviour
                 {
                     isOverMenu = false;
                     chosenjet = JetFighter.Drone;
+                    currentUI = MainGUI.PurchaseMenu;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
                 else if (!_hasStealth && unlock2.HitTest(pos))
                 {
                     isOverMenu = false;
                     chosenjet = JetFighter.Stealth;
+                    currentUI = MainGUI.PurchaseMenu;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
                 break;
