@@ -108,4 +108,83 @@ public class JobTests : IDisposable
         Run("key back");
         Assert.False(Engine.running);
     }
+
+    [Fact]
+    public void SwipesBrowseThePlanesAndSaveTheChoice()
+    {
+        Run("tap play");
+        Assert.Contains("Audio: Swipe (once)", Run("swipe left"));
+        Assert.Equal("M", gui.descriptionText.text);
+        Run("wait 0.6");
+        Assert.Equal("MACHINE GUN AND MISSILES", gui.descriptionText.text);
+        Assert.Equal(-0.45f, gui.scrollBox.position.x, 3);
+        Assert.Equal(1, PlayerPrefs.GetInt("plane"));
+        Run("swipe left", "wait 0.6");
+        Assert.Equal(-0.9f, gui.scrollBox.position.x, 3);
+        Assert.Equal(2, PlayerPrefs.GetInt("plane"));
+        Run("swipe right", "wait 0.6");
+        Assert.Equal(1, PlayerPrefs.GetInt("plane"));
+        Run("tap SBack");
+        Assert.Equal(GUIManager.MainGUI.MainMenu, gui.currentUI);
+        Assert.False(gui.selectMenu.activeSelf);
+    }
+
+    [Fact]
+    public void PlayStartsTheFreePlaneButALockedOneOnlyClicks()
+    {
+        Run("tap play", "swipe left");
+        Assert.Contains("Audio: Button (once)", Run("tap SPlay"));
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Run("swipe right", "tap SPlay");
+        Assert.Equal(GUIManager.MainGUI.GameMenu, gui.currentUI);
+        Assert.True(gui.gameMenu.activeSelf);
+        Assert.False(gui.selectMenu.activeSelf);
+    }
+
+    [Fact]
+    public void UnlockByTouchOpensThePurchaseAndTheStoreLeavesItUnpaid()
+    {
+        Run("tap play", "tap unlock1");
+        Assert.Equal(GUIManager.MainGUI.PurchaseMenu, gui.currentUI);
+        Assert.Equal("FOR $0.99 ?", gui.priceText.text);
+        Assert.Equal("Eagle with missiles", gui.planeText.text);
+        Assert.Contains("SmartIAP: purchase of com.example.spaceshooter.drone was not completed", Run("tap yes"));
+        Assert.Equal(GUIManager.MainGUI.PurchaseMenu, gui.currentUI);
+        Assert.False(gui.hasDrone);
+        Run("tap no");
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Assert.False(gui.purchaseMenu.activeSelf);
+        Run("tap unlock2");
+        Assert.Equal("FOR $1.99 ?", gui.priceText.text);
+        Assert.Contains("com.example.spaceshooter.stealth was not completed", Run("tap yes"));
+    }
+
+    [Fact]
+    public void ACompletedPurchaseUnlocksThePlane()
+    {
+        Run("tap play", "swipe left", "tap unlock1");
+        // The store's answer, which only a test gives here.
+        gui.hasDrone = true;
+        Assert.Equal(1, PlayerPrefs.GetInt("Fighter"));
+        Assert.Equal(gui.fighterUnlocked, gui.fighterPlane.texture);
+        Assert.False(gui.unlock1.enabled);
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Assert.False(gui.purchaseMenu.activeSelf);
+        Run("tap SPlay");
+        Assert.Equal(GUIManager.MainGUI.GameMenu, gui.currentUI);
+        Assert.Equal(20, gui.missileCount);
+    }
+
+    [Fact]
+    public void PlaneAlertOffersTheLockedPlane()
+    {
+        Run("tap play", "swipe left", "screen PlaneAlert");
+        Assert.True(gui.planeAlert.activeSelf);
+        Assert.Equal("Unlock FOR $0.99 ?", gui.textPrice.text);
+        Assert.Equal("Drone with missiles", gui.textPlane.text);
+        Assert.Contains("com.example.spaceshooter.drone was not completed", Run("tap unlock2Button"));
+        Run("tap useButton");
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Assert.False(gui.planeAlert.activeSelf);
+    }
 }
