@@ -32,6 +32,7 @@ public static class Scene
         Screen.width = 800;
         Screen.height = 480;
         panels.Clear();
+        slot = 0;
         GameObject cam = new GameObject("Main Camera");
         cam.AddComponent<Skybox>();
         new GameObject("AdMob").AddComponent<MyAdMob>();
@@ -92,7 +93,6 @@ public static class Scene
         panel.SetActive(name == "mainMenu");
         typeof(GUIManager).GetField(name).SetValue(gui, panel);
         panels.Add(panel);
-        slot = 0;
         foreach (string item in items)
         {
             Item(panel, item);
@@ -101,7 +101,7 @@ public static class Scene
 
     /// <summary>
     /// An object for the GUIManager field of that name: a text, a transform, or a picture in the
-    /// panel's next place on the screen (five a row).
+    /// next place on the screen (eight a row), so that no two pictures overlap.
     /// </summary>
     static void Item(GameObject parent, string name)
     {
@@ -119,7 +119,7 @@ public static class Scene
         else
         {
             GUITexture picture = item.AddComponent<GUITexture>();
-            picture.pixelInset = new Rect(40 + slot % 5 * 150, 380 - slot / 5 * 100, 120, 60);
+            picture.pixelInset = new Rect(10 + slot % 8 * 100, 420 - slot / 8 * 60, 80, 40);
             slot++;
             field.SetValue(gui, field.FieldType == typeof(GUITexture) ? picture : (object)item.AddComponent<CharacterAnimator>());
         }
