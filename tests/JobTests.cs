@@ -187,4 +187,91 @@ public class JobTests : IDisposable
         Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
         Assert.False(gui.planeAlert.activeSelf);
     }
+
+    [Fact]
+    public void PlayStartsAGameWithANewPlayerOfThePlane()
+    {
+        GameManager.instance.score = 500;
+        Run("tap play", "tap SPlay");
+        Assert.Equal("M346", gui.player.gameObject.name);
+        Assert.True(gui.player.candetectCollision);
+        Assert.Equal(0, GameManager.instance.score);
+        Assert.Equal(gui.gameLayer, gui.mainCamera.cullingMask);
+        Run("wait 1.1");
+        Assert.False(gui.fadeMenu.enabled);
+    }
+
+    [Fact]
+    public void FireShootsAtMostOnceInFifteenHundredths()
+    {
+        Run("tap play", "tap SPlay", "wait 1");
+        Assert.Contains("Audio: Fire (once)", Run("tap fire"));
+        Run("tap fire");
+        Assert.Contains("1 bullets", Scene.View());
+        Run("wait 0.2", "tap fire");
+        Assert.Contains("2 bullets", Scene.View());
+    }
+
+    [Fact]
+    public void MissilesDependOnThePlaneAndCountDownOncePerSecond()
+    {
+        gui.hasDrone = true;
+        gui.hasStealth = true;
+        Run("tap play", "tap SPlay", "wait 1", "tap missile");
+        Assert.Contains("0 missiles", Scene.View());
+        Run("tap changePlaneInGame", "swipe left", "wait 1", "tap SPlay");
+        Assert.Equal(20, gui.missileCount);
+        Run("tap missile", "tap missile");
+        Assert.Equal(19, gui.missileCount);
+        Assert.Equal("19", gui.missileCountText.text);
+        for (int k = 0; k < 20; k++)
+        {
+            Run("wait 1", "tap missile");
+        }
+        Assert.Equal(0, gui.missileCount);
+        Assert.Equal(0.2f, gui.missile.color.a, 3);
+        Assert.Contains("20 missiles", Scene.View());
+        Run("tap changePlaneInGame", "swipe left", "wait 1", "tap SPlay");
+        Assert.Equal(10000, gui.missileCount);
+        Assert.False(gui.missileCountText.enabled);
+        Assert.Equal(1f, gui.missile.color.a);
+    }
+
+    [Fact]
+    public void PauseHaltsThePlayResumeGoesOnQuitEndsTheGame()
+    {
+        Run("tap play", "tap SPlay", "wait 1", "tap pause");
+        Assert.True(gui.pauseMenu.activeSelf);
+        Assert.False(gui.player.enabled);
+        Assert.False(EnemyManager.instance.enabled);
+        Run("tap Resume");
+        Assert.Equal(GUIManager.MainGUI.GameMenu, gui.currentUI);
+        Assert.False(gui.pauseMenu.activeSelf);
+        Assert.True(gui.player.enabled);
+        Assert.True(EnemyManager.instance.enabled);
+        Run("tap fire", "tap pause", "tap Quit");
+        Assert.Equal(GUIManager.MainGUI.MainMenu, gui.currentUI);
+        Assert.Equal(gui.guiLayer, gui.mainCamera.cullingMask);
+        Assert.True(gui.player == null);
+        Assert.Empty(EnemyManager.instance.transform);
+    }
+
+    [Fact]
+    public void ChangePlaneMidGameReplacesThePlayerAndResumes()
+    {
+        gui.hasStealth = true;
+        Run("tap play", "tap SPlay", "wait 1", "tap pause", "tap changePlane");
+        Assert.Equal(GUIManager.MainGUI.SelectPlane, gui.currentUI);
+        Assert.False(gui.SBack.enabled);
+        Assert.False(gui.pauseMenu.activeSelf);
+        JetControl first = gui.player;
+        GameManager.instance.score = 300;
+        Run("swipe left", "swipe left", "wait 1", "tap SPlay");
+        Assert.Equal("Stealth", gui.player.gameObject.name);
+        Assert.Equal(300, GameManager.instance.score);
+        Assert.True(first == null);
+        Assert.True(gui.player.enabled);
+        Assert.True(EnemyManager.instance.enabled);
+        Assert.Equal(gui.gameLayer, gui.mainCamera.cullingMask);
+    }
 }
