@@ -274,4 +274,59 @@ public class JobTests : IDisposable
         Assert.True(EnemyManager.instance.enabled);
         Assert.Equal(gui.gameLayer, gui.mainCamera.cullingMask);
     }
+
+    [Fact]
+    public void GameOverReportsTheScoreAndAllowsAVideoEveryThirdTime()
+    {
+        Run("tap play", "tap SPlay", "wait 1", "score 1200");
+        string over = Run("screen GameOver");
+        Assert.Contains("AdMob: interstitial shown", over);
+        Assert.Contains("Audio: MainMenu (loop)", over);
+        Assert.True(gui.overMenu.activeSelf);
+        Assert.Contains("Space_Shootout_leaderboard 1200", Run("tap main_menu", "tap leaderboard"));
+        Assert.True(gui.player == null);
+        Assert.Equal(1, PlayerPrefs.GetInt("overTime"));
+        Scene.Load();
+        Run("tap play", "tap SPlay", "wait 1", "score 10", "screen GameOver");
+        Assert.Equal(2, PlayerPrefs.GetInt("overTime"));
+        Assert.False(GameManager.videoAvailable);
+        JetControl first = gui.player;
+        Assert.Contains("Audio: JetFLying (loop)", Run("tap play_again"));
+        Assert.Equal(0, GameManager.instance.score);
+        Assert.True(first == null && gui.player);
+        Assert.False(gui.overMenu.activeSelf);
+        Run("screen GameOver");
+        Assert.Equal(0, PlayerPrefs.GetInt("overTime"));
+        Assert.True(GameManager.videoAvailable);
+    }
+
+    [Fact]
+    public void LevelCompletePausesAndContinueResumes()
+    {
+        Run("tap play", "tap SPlay", "wait 1", "level 2", "screen CongratsMenu");
+        Assert.Equal(gui.congratsImages[1], gui.levelCounter.texture);
+        Assert.True(gui.congratsMenu.activeSelf);
+        Assert.False(gui.player.enabled);
+        Assert.Contains("Audio: JetFLying (loop)", Run("tap continueButton"));
+        Assert.False(gui.congratsMenu.activeSelf);
+        Assert.True(gui.player.enabled);
+    }
+
+    [Fact]
+    public void RestoreLifeCountsDownThenBringsANewPlayer()
+    {
+        Run("tap play", "tap SPlay", "wait 1", "score 50", "screen RestoreMenu");
+        JetControl first = gui.player;
+        Assert.Equal(gui.timerImages[0], gui.counter.texture);
+        Run("wait 0.7");
+        Assert.Equal(gui.timerImages[1], gui.counter.texture);
+        Run("wait 0.7");
+        Assert.Equal(gui.timerImages[2], gui.counter.texture);
+        Assert.Equal(GUIManager.MainGUI.RestoreMenu, gui.currentUI);
+        Run("wait 0.8");
+        Assert.Equal(GUIManager.MainGUI.GameMenu, gui.currentUI);
+        Assert.False(gui.restorationMenu.activeSelf);
+        Assert.True(first == null && gui.player);
+        Assert.Equal(50, GameManager.instance.score);
+    }
 }
