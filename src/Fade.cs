@@ -34,7 +34,6 @@ public class Fade : MonoBehaviour
         mInstance.startTime = Time.time + delay;
         mInstance.onFinish = onFinish;
         mInstance.enabled = true;
-        mInstance.Update();
     }
 
     void Update()

@@ -442,7 +442,7 @@ namespace UnityEngine
         {
             float dx = target.x - current.x, dy = target.y - current.y, dz = target.z - current.z;
             float distance = (float)Math.Sqrt(dx * dx + dy * dy + dz * dz);
-            if (distance <= maxDistanceDelta || distance == 0)
+            if (distance <= maxDistanceDelta)
             {
                 return target;
             }
