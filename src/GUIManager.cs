@@ -677,7 +677,9 @@ public class GUIManager : MonoBehaviour
     {
 				
 		admobAd = GameObject.Find("AdMob").GetComponent<MyAdMob>();
-        page = 0;
+        // The saved plane stays chosen when it can be played. A locked one falls back to the free
+        // plane, whose page the box starts on.
+        page = (jetSelected == 1 && hasDrone) || (jetSelected == 2 && hasStealth) ? jetSelected : 0;
 
         // Sign-in is attempted only with a network connection and only when the user is not
         // already signed in.
@@ -986,17 +988,17 @@ public class GUIManager : MonoBehaviour
             }
             else
             {
-                // Without a swipe, the page comes from the box position. At any position above
-                // -0.25 it snaps to page 0.
+                // Without a swipe, the page comes from the box position: above -0.25 it snaps to
+                // page 0, down to -0.69 to page 1, below that to page 2.
                 if (pos.x > -0.25f)
                 {
                     page = 0;
                 }
-                else if (pos.x < 0.25f && pos.x > 0.69)
+                else if (pos.x < -0.25f && pos.x > -0.69f)
                 {
                     page = 1;
                 }
-                else if (pos.x > 0.69)
+                else if (pos.x < -0.69f)
                 {
                     page = 2;
                 }

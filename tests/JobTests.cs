@@ -127,6 +127,12 @@ public class JobTests : IDisposable
         Run("tap SBack");
         Assert.Equal(GUIManager.MainGUI.MainMenu, gui.currentUI);
         Assert.False(gui.selectMenu.activeSelf);
+        // An owned plane stays chosen across a relaunch.
+        gui.hasDrone = true;
+        Scene.Load();
+        Run("tap play");
+        Assert.Equal(1, PlayerPrefs.GetInt("plane"));
+        Assert.Equal(-0.45f, gui.scrollBox.position.x, 3);
     }
 
     [Fact]
