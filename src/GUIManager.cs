@@ -112,7 +112,7 @@ public class GUIManager : MonoBehaviour
     private bool changingPlane;
     private bool continuing;
     private bool isOverMenu;
-    private bool restoredLiife;
+    private bool restoredLife;
     private bool alertShown;
     [HideInInspector]
     public bool cancelledPurchase;
@@ -124,7 +124,7 @@ public class GUIManager : MonoBehaviour
     private Rect viewRect;
     private Rect scrollRect;
     private bool canScroll;
-    private bool canLauchMissile;
+    private bool canLaunchMissile;
     private int _missileCount;
 
     public GUIText missileCountText;
@@ -140,8 +140,8 @@ public class GUIManager : MonoBehaviour
 
     private Vector2 startPos;
     private Vector2 endPos;
-    private int i;
-    private int j;
+    private int letterIndex;
+    private int timerIndex;
 
     public JetControl player;
 
@@ -238,9 +238,9 @@ public class GUIManager : MonoBehaviour
                         managerAudio.PlayBackgroundMusic(Sound.JetFLying);
                         ActivateChildren(congratsMenu, false);
                     }
-                    else if (restoredLiife)
+                    else if (restoredLife)
                     {
-                        restoredLiife = false;
+                        restoredLife = false;
                         ActivateChildren(restorationMenu, false);
                         managerGame.ReSpawnPlayer();
                     }
@@ -404,10 +404,10 @@ public class GUIManager : MonoBehaviour
                         ActivateChildren(purchaseMenu, false);
                     }
                     ActivateChildren(restorationMenu, true);
-                    // j is reset before the coroutine starts. RestoreLife then shows timerImages
-                    // 0, 1 and 2 for 0.7 s each, about 2.1 s in all, then returns to the game with
-                    // restoredLiife set. timerImages needs at least three entries.
-                    j = 0;
+                    // timerIndex is reset before the coroutine starts. RestoreLife then shows
+                    // timerImages 0, 1 and 2 for 0.7 s each, about 2.1 s in all, then returns to the
+                    // game with restoredLife set. timerImages needs at least three entries.
+                    timerIndex = 0;
                     counter.texture = timerImages[0];
                     StartCoroutine(RestoreLife());
                     break;
@@ -477,12 +477,12 @@ public class GUIManager : MonoBehaviour
             // to 19 only refresh the text.
             if (_missileCount > 19)
             {
-                canLauchMissile = true;
+                canLaunchMissile = true;
             }
             else if(_missileCount==0)
             {
                 missile.color = new Color(nColor.r, nColor.g, nColor.b, 0.2f);
-                canLauchMissile = false;
+                canLaunchMissile = false;
                 missileCountText.enabled = false;
             }
             else
@@ -628,14 +628,14 @@ public class GUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Types the text one character every 0.02 s using the field i as the cursor. i must be reset
-    /// to 0 before starting, and clearing canEdit ends the chain.
+    /// Types the text one character every 0.02 s using the field letterIndex as the cursor.
+    /// letterIndex must be reset to 0 before starting, and clearing canEdit ends the chain.
     /// </summary>
     IEnumerator EditText(char[] text)
     {
-        if (canEdit && i < text.Length)
+        if (canEdit && letterIndex < text.Length)
         {
-            descriptionText.text += text[i++];
+            descriptionText.text += text[letterIndex++];
             yield return new WaitForSeconds(0.02f);
             StartCoroutine(EditText(text));
         }
@@ -651,18 +651,18 @@ public class GUIManager : MonoBehaviour
     /// </summary>
     IEnumerator RestoreLife()
     {
-        if (j >= 3)
+        if (timerIndex >= 3)
         {
-            j = 0;
-            restoredLiife = true;
+            timerIndex = 0;
+            restoredLife = true;
             currentUI = MainGUI.GameMenu;
             StopCoroutine("RestoreLife");
             yield return null;
         }
 
-        else if (j < 3)
+        else if (timerIndex < 3)
         {
-            counter.texture = timerImages[j++];
+            counter.texture = timerImages[timerIndex++];
             yield return new WaitForSeconds(0.7f);
             StartCoroutine(RestoreLife());
         }
@@ -805,16 +805,16 @@ public class GUIManager : MonoBehaviour
     {
         // Resetting lastMissileFireTime to 0 lets the first missile fire at once.
         lastMissileFireTime = 0;
-        canLauchMissile = false;
+        canLaunchMissile = false;
         switch (fighter)
         {
             case JetFighter.M346:
-                canLauchMissile = false;
+                canLaunchMissile = false;
                 break;
             case JetFighter.Drone:
                 if (hasDrone)
                 {
-                    canLauchMissile = true;
+                    canLaunchMissile = true;
                     missile.enabled = true;
                     // Assigned through the field to skip the missileCount setter and its dimming.
                     // Drone gets 20 missiles with a visible counter.
@@ -829,7 +829,7 @@ public class GUIManager : MonoBehaviour
                 if (hasStealth)
                 {
                     missile.enabled = true;
-                    canLauchMissile = true;
+                    canLaunchMissile = true;
                     // Stealth gets 10000 missiles with the counter hidden, so the stock is
                     // unlimited in practice.
                     _missileCount = 10000;
@@ -840,7 +840,7 @@ public class GUIManager : MonoBehaviour
                 }
                 break;
         }
-        if (!canLauchMissile)
+        if (!canLaunchMissile)
         {
             
         }
@@ -1032,7 +1032,7 @@ public class GUIManager : MonoBehaviour
                 managerAudio.PlayEffect(SoundEffect.Swipe);
                 canEdit = false;
                 StopAllCoroutines();
-                i = 0;
+                letterIndex = 0;
                 canEdit = true;
                 descriptionText.text = string.Empty;
                 StartCoroutine(EditText(desc.ToCharArray()));
@@ -1131,7 +1131,7 @@ public class GUIManager : MonoBehaviour
                     currentUI = MainGUI.Pause;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
-                else if (canLauchMissile && missile.HitTest(pos))
+                else if (canLaunchMissile && missile.HitTest(pos))
                 {
                     float time = Time.time;
                     // The gap is cut to whole seconds before the 0.7 check, so launching needs at
@@ -1365,7 +1365,7 @@ public class GUIManager : MonoBehaviour
                     currentUI = MainGUI.Pause;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
-                else if (canLauchMissile && missile.HitTest(pos))
+                else if (canLaunchMissile && missile.HitTest(pos))
                 {
                     float time = Time.time;
                     int timeGap = (int)(time - lastMissileFireTime);
@@ -1520,12 +1520,12 @@ public class GUIManager : MonoBehaviour
     /// Sets the active state of the object and, recursively, of every descendant, so child objects
     /// that were switched off on their own are forced to match.
     /// </summary>
-    void ActivateChildren(GameObject g,bool a)
+    void ActivateChildren(GameObject g,bool active)
     {
-        g.SetActive(a);
+        g.SetActive(active);
         foreach (Transform child in g.transform)
         {
-            ActivateChildren(child.gameObject, a);
+            ActivateChildren(child.gameObject, active);
         }
     }
 }
