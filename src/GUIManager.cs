@@ -185,14 +185,13 @@ public class GUIManager : MonoBehaviour
         }
         set
         {
-            MainGUI gui = value;
             // Setting the screen that is already current does nothing. The one-shot flags
             // (changingPlane, replaying, resuming and so on) stay set until a real change happens.
-            if (gui == _currentGUI)
+            if (value == _currentGUI)
             {
                 return;
             }
-            _currentGUI = gui;
+            _currentGUI = value;
 
             switch (_currentGUI)
             {
@@ -726,9 +725,6 @@ public class GUIManager : MonoBehaviour
 		{
 			AdColonyManager.instance.ShowVideoAd ();
 		}
-		else
-		{			
-        }
         CheckSound();
     }
 
@@ -840,11 +836,7 @@ public class GUIManager : MonoBehaviour
                 }
                 break;
         }
-        if (!canLaunchMissile)
-        {
-            
-        }
-        else
+        if (canLaunchMissile)
         {
             missileCountText.text = string.Empty + _missileCount;
         }
@@ -864,11 +856,6 @@ public class GUIManager : MonoBehaviour
 
     void Update()
     {	
-		bool mMobile=false;
-       
-            // Always true, so every finished touch is handed to CheckUI.
-            mMobile = true;
-
 		if (Application.platform == RuntimePlatform.Android)
 		{
 			if (Input.GetKeyUp(KeyCode.Escape))
@@ -945,10 +932,7 @@ public class GUIManager : MonoBehaviour
                         canScroll = false;
                     }
 
-                    if (mMobile)
-                    {
-                        CheckUI(touch);
-                    }
+                    CheckUI(touch);
                     break;
                 case TouchPhase.Canceled:
                     break;
