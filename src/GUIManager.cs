@@ -124,7 +124,7 @@ public class GUIManager : MonoBehaviour
     private Rect viewRect;
     private Rect scrollRect;
     private bool canScroll;
-    private bool canLaunchMissile;
+    private bool canLauchMissile;
     private int _missileCount;
 
     public GUIText missileCountText;
@@ -476,12 +476,12 @@ public class GUIManager : MonoBehaviour
             // to 19 only refresh the text.
             if (_missileCount > 19)
             {
-                canLaunchMissile = true;
+                canLauchMissile = true;
             }
             else if(_missileCount==0)
             {
                 missile.color = new Color(nColor.r, nColor.g, nColor.b, 0.2f);
-                canLaunchMissile = false;
+                canLauchMissile = false;
                 missileCountText.enabled = false;
             }
             else
@@ -801,16 +801,16 @@ public class GUIManager : MonoBehaviour
     {
         // Resetting lastMissileFireTime to 0 lets the first missile fire at once.
         lastMissileFireTime = 0;
-        canLaunchMissile = false;
+        canLauchMissile = false;
         switch (fighter)
         {
             case JetFighter.M346:
-                canLaunchMissile = false;
+                canLauchMissile = false;
                 break;
             case JetFighter.Drone:
                 if (hasDrone)
                 {
-                    canLaunchMissile = true;
+                    canLauchMissile = true;
                     missile.enabled = true;
                     // Assigned through the field to skip the missileCount setter and its dimming.
                     // Drone gets 20 missiles with a visible counter.
@@ -825,7 +825,7 @@ public class GUIManager : MonoBehaviour
                 if (hasStealth)
                 {
                     missile.enabled = true;
-                    canLaunchMissile = true;
+                    canLauchMissile = true;
                     // Stealth gets 10000 missiles with the counter hidden, so the stock is
                     // unlimited in practice.
                     _missileCount = 10000;
@@ -836,7 +836,11 @@ public class GUIManager : MonoBehaviour
                 }
                 break;
         }
-        if (canLaunchMissile)
+        if (!canLauchMissile)
+        {
+            
+        }
+        else
         {
             missileCountText.text = string.Empty + _missileCount;
         }
@@ -1115,7 +1119,7 @@ public class GUIManager : MonoBehaviour
                     currentUI = MainGUI.Pause;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
-                else if (canLaunchMissile && missile.HitTest(pos))
+                else if (canLauchMissile && missile.HitTest(pos))
                 {
                     float time = Time.time;
                     // The gap is cut to whole seconds before the 0.7 check, so launching needs at
@@ -1349,7 +1353,7 @@ public class GUIManager : MonoBehaviour
                     currentUI = MainGUI.Pause;
                     managerAudio.PlayEffect(SoundEffect.Button);
                 }
-                else if (canLaunchMissile && missile.HitTest(pos))
+                else if (canLauchMissile && missile.HitTest(pos))
                 {
                     float time = Time.time;
                     int timeGap = (int)(time - lastMissileFireTime);
